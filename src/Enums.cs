@@ -40,9 +40,19 @@ public enum Sounds { correct1, correct2, correct3, correct4, correctBlackBall, c
     normalCupMoveSuperSlow, normalCupMoveSlow, normalCupMoveNormalButSlow, normalCupMoveNormalButFast, normalCupMoveFast, normalCupMoveSuperFast,
     slowCupMoveSuperSlow, slowCupMoveSlow, slowCupMoveNormalButSlow, slowCupMoveNormalButFast, slowCupMoveFast, slowCupMoveSuperFast,
     sixPenGameIsSoundPlaying6250ms, backSoundSekwencer, blackButtonSound, buttonSekwencer, clearButtonSound, confirmButtonSound, restartButtonSound, rightAnswer,
-    wrongAnswer, ballFly, ballHit};
+    wrongAnswer, ballFly, ballHit,
+    badCup, goodCup, cupUp, cupDown, winRound, looseRound, masterHappy, masterSad, standardButton, pointer, setItem, buyItem, ticTac,
+    star1, star2, star3, selectGameMode, selectLevel, coins, singleCoin, bonusBubble, bombExplosion, bonus_tick_tack};
 public enum AuroraGameItemType { cue, magicWand, wreath, star, present, chest, gift }
 public enum DiamondsGameItemType { headphones, radio, ball, cubes, owl, bucket, box }
+public enum GameMode { normal, challenge, daily, playWithAI }
+/// <summary>
+/// none stays last: ChooseGameMode draws from every member but the last, and Animations starts at none.
+/// </summary>
+public enum DifficultyLevel { monkey, capybara, anteater, none }
+public enum Bonus { coin, bomb, slow_mo }
+public enum CupSize { big, normal, small, tiny }
+public enum ItemType { image, board, cup, ribbon, boost }
 
 public class Enums
 {

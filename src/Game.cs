@@ -1259,7 +1259,9 @@ public class Game : MonoBehaviour
 
         if (mixer.gameObject.activeSelf)
         {
+            Animations.Instance.AnimateMixing(true);
             yield return StartCoroutine(mixer.MixCups(GameData.Instance.cupsToShow, GameData.Instance.mixingMoves));
+            Animations.Instance.AnimateMixing(false);
         }
 
         InteractableCups(true);
