@@ -43,7 +43,7 @@ namespace Player
             Slider timer = Kit.Node(root, "timer", Width / 2, Height - 40, 1000, 30).AddComponent<Slider>();
             timer.interactable = false;
             game.timer = timer;
-            Kit.SoundButton(root, "btn_options", game, "WinOptions", 90, Height - 180, 120, 120);
+            Button options = Kit.SoundButton(root, "btn_options", null, null, 90, Height - 180, 120, 120);
             BuildSlowMo(root, game);
 
             BuildTopLeft(root, game);
@@ -54,6 +54,7 @@ namespace Player
             game.winGameWindow = BuildWinGameWindow(root);
             game.challengeWindow = BuildChallengeWindow(root);
             game.optionsWindow = BuildOptionsWindow(root);
+            options.onClick.AddPersistentListener(game.optionsWindow, "SetActive", true);
         }
 
         /// <summary>Animations with its three positions (the masters are loaded there), and the master's spot (MasterClick).</summary>
@@ -292,16 +293,24 @@ namespace Player
 
             GameObject buttons = Kit.Node(p, "buttons", 0, -440, 800, 160);
             win.buttons = buttons.AddComponent<CanvasGroup>();
-            win.btn_home = Kit.SoundButton(buttons.transform, "btn_home", null, null, -250, 0, 160, 160);
-            win.btn_repeat = Kit.SoundButton(buttons.transform, "btn_repeat", null, null, 0, 0, 160, 160);
-            win.btn_next = Kit.SoundButton(buttons.transform, "btn_next", null, null, 250, 0, 160, 160);
-
-            win.next_next = Prefabs.NamedSprite("next_next");
-            win.next_shop = Prefabs.NamedSprite("next_shop");
-            win.home_levels = Prefabs.NamedSprite("home_levels");
-            win.home_menu = Prefabs.NamedSprite("home_menu");
-            win.repeat = Prefabs.NamedSprite("repeat");
+            win.next_next = Prefabs.NamedSprite("next_next", true);
+            win.next_shop = Prefabs.NamedSprite("next_shop", true);
+            win.home_levels = Prefabs.NamedSprite("home_levels", true);
+            win.home_menu = Prefabs.NamedSprite("home_menu", true);
+            win.repeat = Prefabs.NamedSprite("repeat", true);
+            // Round buttons: ButtonMask ignores taps on the transparent corners of their (round) pictures.
+            win.btn_home = RoundButton(buttons.transform, "btn_home", -250, win.home_levels);
+            win.btn_repeat = RoundButton(buttons.transform, "btn_repeat", 0, win.repeat);
+            win.btn_next = RoundButton(buttons.transform, "btn_next", 250, win.next_next);
             return win;
+        }
+
+        static Button RoundButton(Transform parent, string name, float x, Sprite sprite)
+        {
+            Button button = Kit.SoundButton(parent, name, null, null, x, 0, 160, 160);
+            button.GetComponent<Image>().sprite = sprite;
+            button.gameObject.AddComponent<ButtonMask>();
+            return button;
         }
 
         /// <summary>A star: Star with its Animator (`start` when earned, `instant` when redrawn).</summary>

@@ -27,7 +27,10 @@ namespace Player
             Button continueGame = MenuButton(root, "btn_continue", "Continue", null, null, 1100);
             Button soundOptions = MenuButton(root, "btn_sound_options", "Options", menu, "SoundOptions", 950);
             Button credits = MenuButton(root, "btn_credits", "Credits", null, null, 800);
-            MenuButton(root, "btn_web_page", "Web page", menu, "GameWebPage", 650);
+            Button webPage = MenuButton(root, "btn_web_page", "Web page", menu, "GameWebPage", 650);
+            // The web page button takes taps only inside its collider (UIColliderMask).
+            webPage.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(500, 120);
+            webPage.gameObject.AddComponent<UIColliderMask>();
             MenuButton(root, "btn_rate", "Rate", menu, "RateApp", 500);
 
             menu.levelMap = BuildLevelMap(root);
@@ -114,8 +117,12 @@ namespace Player
 
         /// <summary>One level: Button and LevelPick on the pick, its number as the first Text child, the cup with its
         /// pulsation, the lock icon and three stars. Picks lie at even spacing from the left edge of `levels`.</summary>
+        static Sprite LockSprite;
+
         static LevelPick BuildLevelPick(RectTransform levels, int level)
         {
+            if (LockSprite == null)
+                LockSprite = Shared.MakeSprite("lock", 100, 120);
             GameObject go = Kit.Node(levels, "levelPick", LevelSpacing * level + LevelSpacing / 2, 0, LevelWidth, LevelHeight);
             go.AddComponent<Image>().sprite = Resources.Load<Sprite>("Other/description_field");
             go.AddComponent<Button>();
@@ -133,7 +140,9 @@ namespace Player
             pulsator.SetActive(false);
             pick.cup = cup;
 
-            pick.lockIcon = Kit.Image(go.transform, "lockIcon", null, 0, 20, 100, 120).gameObject;
+            Image lockIcon = Kit.Image(go.transform, "lockIcon", null, 0, 20, 100, 120);
+            lockIcon.sprite = LockSprite;
+            pick.lockIcon = lockIcon.gameObject;
 
             GameObject stars = Kit.Node(go.transform, "stars", 0, -130, 270, 80);
             pick.stars = new Image[3];
@@ -254,9 +263,10 @@ namespace Player
             Kit.Image(window.transform, "background", "Other/pop_up_window", 0, 0, 1080, 1920);
             ScrollRect scroll = window.AddComponent<ScrollRect>();
             Credits credits = window.AddComponent<Credits>();
+            credits.scrollSpeed = 5f;
 
             // Content 3000 high with its top edge at the view's top edge (pivot at the top centre).
-            GameObject content = Kit.Node(window.transform, "content", 0, 960, 1000, 3000);
+            GameObject content = Kit.Node(window.transform, "content", 0, 960, 1080, 3000);
             ((RectTransform)content.transform).pivot = new Vector2(0.5f, 1f);
             string[] lines = { "Cups", "", "Game design", "The cups team", "", "Programming", "The cups team", "",
                 "Graphics", "The cups team", "", "Music and sounds", "The cups team", "", "Thanks for playing!" };

@@ -42,7 +42,9 @@ namespace Player
             cup.cupType = (SpritesReferences.CupType)index;
             Kit.Animator(cupObject, Kit.State("shakeIt", 0.5f, "shake"));
 
-            GameObject holder = Kit.Node(cupObject.transform, "cupHolder", 0, CupHeight / 2, CupWidth, CupHeight);
+            // The button stands on the shadow: its collider starts a little above the shadow's centre, so a tap on
+            // the shadow is outside the cup (Cup's raycast filter refuses it).
+            GameObject holder = Kit.Node(cupObject.transform, "cupHolder", 0, CupHeight / 2 + 20, CupWidth, CupHeight);
             holder.AddComponent<CupHolder>();
 
             Image image = Kit.Image(holder.transform, "button", "Cups/cup_" + index, 0, 0, CupWidth, CupHeight);
@@ -94,16 +96,21 @@ namespace Player
             return go;
         }
 
-        /// <summary>A small opaque sprite with the given name, for pictures the Resources placeholders do not hold
-        /// (so `show` tells them apart).</summary>
-        public static Sprite NamedSprite(string name)
+        /// <summary>A small sprite with the given name, for pictures the Resources placeholders do not hold (so `show`
+        /// tells them apart): opaque, or when round an opaque disc with transparent corners (for ButtonMask).</summary>
+        public static Sprite NamedSprite(string name, bool round = false)
         {
-            var texture = new Texture2D(4, 4);
-            for (int x = 0; x < 4; x++)
-                for (int y = 0; y < 4; y++)
-                    texture.SetPixel(x, y, Color.white);
+            const int size = 32;
+            var texture = new Texture2D(size, size);
+            for (int x = 0; x < size; x++)
+                for (int y = 0; y < size; y++)
+                {
+                    float dx = x + 0.5f - size / 2f, dy = y + 0.5f - size / 2f;
+                    bool inside = !round || dx * dx + dy * dy <= size * size / 4f;
+                    texture.SetPixel(x, y, inside ? Color.white : Color.clear);
+                }
             texture.Apply();
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, size, size), new Vector2(0.5f, 0.5f));
             sprite.name = name;
             return sprite;
         }

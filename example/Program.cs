@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -51,9 +50,22 @@ namespace Player
             EngineHost.LoadScene("loading");
         }
 
+        static bool sceneLoaded;
+
         static void OnSceneLoaded(string name)
         {
+            sceneLoaded = true;
             Console.WriteLine("scene " + name);
+        }
+
+        /// <summary>The frame after a command. When it loads a scene, one more frame runs so the new scene's scripts have
+        /// started (as the first frame Unity shows of it) before the next command.</summary>
+        static void Step()
+        {
+            sceneLoaded = false;
+            EngineHost.Frame();
+            if (sceneLoaded)
+                EngineHost.Frame();
         }
 
         /// <summary>Runs one command line and returns what it printed (scene loads and opened addresses included).</summary>
@@ -123,12 +135,12 @@ namespace Player
                 case "pause":
                     EngineHost.ApplicationPause(true);
                     Console.WriteLine("paused");
-                    EngineHost.Frame();
+                    Step();
                     break;
                 case "resume":
                     EngineHost.ApplicationPause(false);
                     Console.WriteLine("resumed");
-                    EngineHost.Frame();
+                    Step();
                     break;
                 case "quit":
                     EngineHost.ApplicationQuit();
@@ -155,7 +167,7 @@ namespace Player
             }
             string refused = deliver(go);
             Console.WriteLine(refused == null ? done + " " + path : "refused " + path + ": " + refused);
-            EngineHost.Frame();
+            Step();
         }
 
         static void Key(string name)
@@ -167,7 +179,7 @@ namespace Player
             }
             EngineHost.KeyDown(key);
             Console.WriteLine("key " + name.ToLowerInvariant());
-            EngineHost.Frame();
+            Step();
         }
 
         /// <summary>A quick horizontal touch: began at the centre, moved, ended 300 px to the side, over a few frames.</summary>
@@ -191,7 +203,7 @@ namespace Player
             EngineHost.Frame();
             EngineHost.SetTouches();
             Console.WriteLine("swiped " + direction);
-            EngineHost.Frame();
+            Step();
         }
 
         static void SetSlider(string argument)
@@ -228,7 +240,7 @@ namespace Player
             }
             slider.value = value;
             Console.WriteLine("slider " + path + " value=" + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
-            EngineHost.Frame();
+            Step();
         }
 
         static void Wait(string argument)

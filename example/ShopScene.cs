@@ -104,6 +104,7 @@ namespace Player
 
             Button confirm = Kit.SoundButton(t, "btn_confirm", window, "SetItem", 0, -700, 300, 120);
             confirm.GetComponent<ButtonSound>().sound = Sounds.setItem;
+            Shared.Label(confirm.transform, "Set");
             window.btn_confirm = confirm;
             window.confirmImage = confirm.GetComponent<Image>();
             window.itemIsSeted = Resources.Load<Sprite>("Other/green");

@@ -544,7 +544,7 @@ public class Game : MonoBehaviour
                 }
                 else
                 {
-                    NormalGameTimeIsUp();
+                    StartCoroutine(NormalGameTimeIsUp());
                 }
             }
         }
@@ -1179,11 +1179,12 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// When time runs out in normal mode, the round is lost unless enough samples have already
-    /// succeeded.
+    /// When time runs out in normal mode, the items are shown, and the round is lost unless enough
+    /// samples have already succeeded.
     /// </summary>
-    private void NormalGameTimeIsUp()
+    private IEnumerator NormalGameTimeIsUp()
     {
+        yield return StartCoroutine(ShowAllItemsInCups());
         bool losedRound = false;
         if (GameData.Instance.successfulSamples < GameData.Instance.samplesToWin)
         {

@@ -110,7 +110,7 @@ namespace UnityEngine
 
             stateTime += updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
             FireEvents();
-            if (current is null || stateTime < current.length) return;
+            if (current is null || stateTime + Time.Tolerance < current.length) return;
             if (current.boolParameter is null) Enter(null);
             else if (current.length > 0)
             {
@@ -138,7 +138,7 @@ namespace UnityEngine
         void FireEvents()
         {
             int entry = entries;
-            while (entry == entries && nextEvent < events.Length && events[nextEvent].time <= stateTime)
+            while (entry == entries && nextEvent < events.Length && events[nextEvent].time <= stateTime + Time.Tolerance)
             {
                 string function = events[nextEvent++].functionName;
                 bool received = false;
@@ -171,7 +171,6 @@ namespace UnityEngine
             base.OnEngineCloned();
             triggers = new List<string>();
             bools = new Dictionary<string, bool>(bools);
-            OnEngineDeactivate();
         }
     }
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             if (!playing || paused) return;
             elapsed += Time.unscaledDeltaTime;
-            if (!clip || (!loop && elapsed >= clip.length)) Stop();
+            if (!clip || (!loop && elapsed + Time.Tolerance >= clip.length)) Stop();
         }
 
         internal override void OnEngineDeactivate() => Stop();
@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             if (!playing) return;
             elapsed += Time.deltaTime;
-            if (elapsed >= duration / Mathf.Max(playbackSpeed, 0.0001f)) playing = false;
+            if (elapsed + Time.Tolerance >= duration / Mathf.Max(playbackSpeed, 0.0001f)) playing = false;
         }
 
         internal override void OnEngineDeactivate() => playing = false;

@@ -90,18 +90,19 @@ namespace UnityEngine
             Engine.FlushDestroys();
 
             AsyncOperation activated = pendingAsync.Find(op => op.allowSceneActivation);
-            string next = pendingScene ?? activated?.sceneName;
-            if (next != null)
+            if (pendingScene != null) LoadScene(pendingScene);
+            else if (activated != null)
             {
-                LoadScene(next);
-                if (activated != null) activated.done = true;
+                LoadScene(activated.sceneName);
+                activated.done = true;
             }
         }
 
         /// <summary>Frames until that much unscaled time has passed (stops early on quit).</summary>
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 1e-5f && !QuitRequested; t += FrameStep) Frame();
+            int frames = (int)Math.Ceiling(seconds / FrameStep - 1e-3);
+            for (int i = 0; i < frames && !QuitRequested; i++) Frame();
         }
 
         static void RunStarts()
@@ -236,7 +237,7 @@ namespace UnityEngine
                     if (c is CanvasGroup group && group.enabled)
                     {
                         if (!group.interactable) return "not interactable (CanvasGroup)";
-                        if (!group.blocksRaycasts) return "blocks no raycasts (CanvasGroup)";
+                        if (!group.blocksRaycasts) return "raycasts blocked (CanvasGroup)";
                     }
             foreach (Component c in go.components)
                 if (c is Selectable s && s.enabled && !s.IsInteractable()) return "not interactable";
@@ -265,7 +266,7 @@ namespace UnityEngine
                 foreach (Component h in handlers)
                 {
                     try { call(h as T); }
-                    catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
+                    catch (Exception e) { Debug.LogException(e); }
                 }
                 return true;
             }

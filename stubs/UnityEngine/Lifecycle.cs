@@ -116,18 +116,18 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messageCache = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal static MethodInfo FindMessage(Type type, string message, int parameters = 0)
         {
-            if (messageCache.TryGetValue((type, message), out MethodInfo found)) return found;
+            if (messageCache.TryGetValue((type, message, parameters), out MethodInfo found)) return found;
             for (Type t = type; !(t is null) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (m.Name == message && m.GetParameters().Length == parameters) { found = m; break; }
                 if (!(found is null)) break;
             }
-            messageCache[(type, message)] = found;
+            messageCache[(type, message, parameters)] = found;
             return found;
         }
 
@@ -299,6 +299,7 @@ namespace UnityEngine
                 {
                     Remap(cc, map);
                     cc.OnEngineCloned();
+                    if (!(cc is MonoBehaviour)) cc.OnEngineDeactivate();
                     Register(cc);
                 }
 

@@ -142,7 +142,7 @@ namespace UnityEngine
             {
                 case Coroutine _: return false;
                 case WaitForEndOfFrame _: return false;
-                case WaitForSeconds _: return Time.time >= resumeTime;
+                case WaitForSeconds _: return Time.time >= resumeTime - Time.Tolerance;
                 case AsyncOperation op: return op.isDone;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
                 default: return true;
@@ -168,6 +168,8 @@ namespace UnityEngine
     {
         static float scale = 1f;
         static double scaledTotal, unscaledTotal;
+        /// <summary>Slack for comparing accumulated float times, so 5 steps of 0.02 s count as 0.1 s.</summary>
+        internal const float Tolerance = 1e-4f;
 
         public static float time => (float)scaledTotal;
         public static float deltaTime { get; private set; }
