@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace UnityEngine

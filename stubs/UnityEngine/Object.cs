@@ -70,8 +70,6 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal RootKind rootKind;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
