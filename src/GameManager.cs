@@ -159,7 +159,6 @@ public class GameManager
         data.currentLevel = level;
         data.difficultyLevel = data.LevelDifficulty(level);
         data.gameMode = data.IsChallengeLevel(level) ? GameMode.challenge : GameMode.normal;
-        data.challengeMode = data.gameMode == GameMode.challenge;
         data.loadFromMenu = false;
         data.ResetTempValues();
         data.SavePlayerProgress();

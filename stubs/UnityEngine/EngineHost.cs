@@ -273,7 +273,7 @@ namespace UnityEngine
         }
 
         /// <summary>The active objects below path (all roots when null), one a line, indented two spaces per
-        /// depth, with texts, sprite names, hidden images, interactable state and slider values; null if no such object.</summary>
+        /// depth, with texts, sprite names, hidden texts and images, interactable state and slider values; null if no such object.</summary>
         public static string Describe(string path = null)
         {
             var sb = new StringBuilder();
@@ -292,7 +292,11 @@ namespace UnityEngine
             if (!go.IsLive) return;
             sb.Append(' ', depth * 2).Append(go.name);
             foreach (Component c in go.components)
-                if (c is Text text) sb.Append(" text=\"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
+                if (c is Text text)
+                {
+                    sb.Append(" text=\"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
+                    if (!text.enabled) sb.Append(" hidden");
+                }
             foreach (Component c in go.components)
                 if (c is Image image)
                 {
