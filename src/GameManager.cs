@@ -84,14 +84,12 @@ public class GameManager
 
     public void BtnsToNormalChallenge()
     {
-        functionToSetBtnHome = GoHomeLevels;
-        functionToSetBtnNext = NextLevel;
+        SetButtons(GoHomeLevels, NextLevel);
     }
 
     public void BtnsNextRound()
     {
-        functionToSetBtnHome = GoHomeLevels;
-        functionToSetBtnNext = NextLevel;
+        SetButtons(GoHomeLevels, NextLevel);
     }
 
     /// <summary>
@@ -99,14 +97,12 @@ public class GameManager
     /// </summary>
     public void BtnsFailRound()
     {
-        functionToSetBtnHome = GoHomeLevels;
-        functionToSetBtnNext = NextAfterGrandChallenge;
+        SetButtons(GoHomeLevels, NextAfterGrandChallenge);
     }
 
     public void BtnsAfterGrandChallenge()
     {
-        functionToSetBtnHome = GoHomeMenu;
-        functionToSetBtnNext = NextAfterGrandChallenge;
+        SetButtons(GoHomeMenu, NextAfterGrandChallenge);
     }
 
     /// <summary>
@@ -114,14 +110,12 @@ public class GameManager
     /// </summary>
     public void BtnsAfterNormalChallenge()
     {
-        functionToSetBtnHome = GoHomeLevels;
-        functionToSetBtnNext = GameData.Instance.currentLevel == GameData.Instance.maxLevel ? (BtnDelegate)FinishGame : NextLevel;
+        SetButtons(GoHomeLevels, GameData.Instance.currentLevel == GameData.Instance.maxLevel ? (BtnDelegate)FinishGame : NextLevel);
     }
 
     public void BtnsAfterNormalChallengeFail()
     {
-        functionToSetBtnHome = GoHomeLevels;
-        functionToSetBtnNext = NextLevel;
+        SetButtons(GoHomeLevels, NextLevel);
     }
 
     /// <summary>
@@ -129,8 +123,13 @@ public class GameManager
     /// </summary>
     public void BtnsAfterDaily()
     {
-        functionToSetBtnHome = GoHomeDailyMenu;
-        functionToSetBtnNext = delegate { PlayLevel(GameData.Instance.lastUnlockedLevel); };
+        SetButtons(GoHomeDailyMenu, delegate { PlayLevel(GameData.Instance.lastUnlockedLevel); });
+    }
+
+    private void SetButtons(BtnDelegate home, BtnDelegate next)
+    {
+        functionToSetBtnHome = home;
+        functionToSetBtnNext = next;
     }
 
     /// <summary>

@@ -1,0 +1,177 @@
+// Rounds through the host: wrong cups, harder levels, the round's window, challenge levels and the game's end.
+using System;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RoundTests
+{
+    const string Win = "Canvas/Game/winWindow/window/";
+
+    static GameData Data { get { return GameData.Instance; } }
+
+    static bool Shown(RectTransform item)
+    {
+        return item.GetComponentInChildren<Image>().enabled;
+    }
+
+    static void StartAt(int level)
+    {
+        Play.Start();
+        Data.lastUnlockedLevel = level;
+        Play.Level(level);
+    }
+
+    static void UntilWindow()
+    {
+        Play.Until(() => Play.Active(Win + "level") && Play.Game.winWindow.buttons.interactable, 60);
+    }
+
+    static void TapExpectingWrong(RectTransform cup)
+    {
+        RectTransform item = Data.cupsWithItem[0].GetComponentInChildren<Item>().transform as RectTransform;
+        int sample = Data.currentSample;
+        Play.TapCup(cup);
+        Play.Until(() => Shown(item), 10);
+        Play.Until(() => Data.currentSample == sample + 1, 20);
+        Assert.Equal(0, Data.successfulSamples);
+    }
+
+    static int Stars()
+    {
+        int n = 0;
+        for (int i = 0; i < 3; i++)
+            if (Play.Active(Win + "stars/star_" + i))
+                n++;
+        return n;
+    }
+
+    static string Text(string path)
+    {
+        return Play.Find(path).GetComponent<Text>().text;
+    }
+
+    static void StartChallenge()
+    {
+        Play.Until(() => Play.Active("Canvas/Game/challengeWindow/window"), 5);
+        Play.Until(() => Play.Active("Canvas/Game/challengeWindow/infoWindow/btn_start"), 5);
+        Assert.Equal(0, Data.currentSample);
+        Play.Click("Canvas/Game/challengeWindow/infoWindow/btn_start");
+    }
+
+    [Fact]
+    public void ANormalRound()
+    {
+        StartAt(0);
+        Play.UntilCupsOpen();
+        Assert.Equal("Round 1/10", Text("Canvas/Game/topLeft/rounds"));
+        TapExpectingWrong(Play.EmptyCup());
+        Assert.Equal("Round 2/10", Text("Canvas/Game/topLeft/rounds"));
+    }
+
+    [Fact]
+    public void HarderLevels()
+    {
+        StartAt(22);
+        Play.UntilCupsOpen();
+        Assert.Equal(2, Data.cupsWithItem.Length);
+        Assert.NotNull(Data.cupWithFakeItem);
+        Assert.True(Data.cupWithFakeItem.GetComponentInChildren<Item>().fakeItem);
+        Play.FindItems();
+        Play.Until(() => Data.currentSample == 2, 20);
+        Assert.Equal(1, Data.successfulSamples);
+    }
+
+    [Fact]
+    public void FakeItemAndSameCupTwiceCountAsWrong()
+    {
+        StartAt(22);
+        Play.UntilCupsOpen();
+        TapExpectingWrong(Data.cupWithFakeItem);
+        Play.UntilCupsOpen();
+        Play.TapCup(Data.cupsWithItem[0]);
+        Play.UntilCupsOpen();
+        TapExpectingWrong(Data.cupsWithItem[0]);
+    }
+
+    [Fact]
+    public void TheRoundsWindow()
+    {
+        Play.Start();
+        Play.Level(0);
+        Play.Round(8);
+        Assert.Equal(2, Stars());
+        Assert.Equal("Gold 80", Text(Win + "gold/text"));
+        Assert.Equal(80, Data.moneyAmount);
+        Assert.Equal(1, Data.lastUnlockedLevel);
+        SaveData saved = SaveData.FromBytes(Convert.FromBase64String(AEDatabase.GetString("playerProgress")));
+        Assert.Equal(2, saved.starsPerLevel[0]);
+        Assert.Equal(80, saved.moneyAmount);
+
+        Play.Click(Win + "buttons/btn_repeat");
+        Play.Round(6);
+        Assert.Equal(2, Stars());
+        Assert.Equal(2, Data.starsPerLevel[0]);
+        Assert.Equal("Gold 0", Text(Win + "gold/text"));
+        Assert.Equal(80, Data.moneyAmount);
+
+        Play.Click(Win + "buttons/btn_next");
+        Play.UntilCupsOpen();
+        Assert.Equal(1, Data.currentLevel);
+        Assert.False(Play.Active(Win + "level"));
+        Play.Round();
+        Play.Click(Win + "btn_shop");
+        Play.Until(() => EngineHost.ActiveScene == "shop", 10);
+    }
+
+    [Fact]
+    public void ARoundLostByTime()
+    {
+        StartAt(0);
+        Play.UntilCupsOpen();
+        RectTransform item = Data.cupsWithItem[0].GetComponentInChildren<Item>().transform as RectTransform;
+        Play.Until(() => Shown(item), 15);
+        Assert.False(Play.Active(Win + "level"));
+        UntilWindow();
+        Assert.Equal(0, Stars());
+        Assert.Equal(0, Data.starsPerLevel[0]);
+        Assert.Equal(0, Data.lastUnlockedLevel);
+        Assert.False(Play.Find(Win + "buttons/btn_next").GetComponent<Button>().interactable);
+        Play.Click(Win + "buttons/btn_home");
+        Play.Until(() => EngineHost.ActiveScene == "mainMenu" && Play.Active("Canvas/levelMap/scroll"), 10);
+    }
+
+    [Fact]
+    public void AChallengeLevelAtAStagesEnd()
+    {
+        StartAt(10);
+        StartChallenge();
+        Play.Round();
+        Assert.Equal(3, Stars());
+        Assert.Equal(3, Data.starsPerLevel[10]);
+        Assert.Equal(11, Data.lastUnlockedLevel);
+        Play.Click(Win + "buttons/btn_next");
+        Play.Until(() => EngineHost.ActiveScene == "gameScene" && Play.Active("Canvas/Game/topLeft/rounds"), 10);
+        Assert.Equal(11, Data.currentLevel);
+        Assert.Equal(GameMode.normal, Data.gameMode);
+        Assert.Equal(DifficultyLevel.capybara, Data.difficultyLevel);
+    }
+
+    [Fact]
+    public void GameCompleted()
+    {
+        StartAt(32);
+        StartChallenge();
+        Play.Round();
+        Play.Click(Win + "buttons/btn_next");
+        Play.Until(() => Play.Active("Canvas/Game/winGameWindow"), 5);
+        Assert.Equal(Data.moneyAmount.ToString(), Text("Canvas/Game/winGameWindow/totalGold"));
+        Assert.True(Data.moneyAmount > 0);
+        Play.Click("Canvas/Game/winGameWindow/btn_home");
+        Play.Until(() => EngineHost.ActiveScene == "mainMenu", 10);
+        Assert.True(Data.gameFinished);
+        Assert.True(Play.Active("Canvas/btn_new_game"));
+        Assert.False(Play.Active("Canvas/levelMap/scroll"));
+    }
+}
