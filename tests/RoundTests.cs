@@ -1,6 +1,5 @@
 // Rounds through the host: wrong cups, harder levels, the round's window, challenge levels and the game's end.
 using System;
-using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -60,6 +59,7 @@ public class RoundTests
         Play.Click("Canvas/Game/challengeWindow/infoWindow/btn_start");
     }
 
+    // Job 7: a wrong cup shows where the item was, counts nothing and the next mix starts.
     [Fact]
     public void ANormalRound()
     {
@@ -70,6 +70,7 @@ public class RoundTests
         Assert.Equal("Round 2/10", Text("Canvas/Game/topLeft/rounds"));
     }
 
+    // Job 8: an anteater level deals two items and a fake one in another cup; finding both counts once.
     [Fact]
     public void HarderLevels()
     {
@@ -78,11 +79,13 @@ public class RoundTests
         Assert.Equal(2, Data.cupsWithItem.Length);
         Assert.NotNull(Data.cupWithFakeItem);
         Assert.True(Data.cupWithFakeItem.GetComponentInChildren<Item>().fakeItem);
+        Assert.DoesNotContain(Data.cupsWithItem, cup => cup == Data.cupWithFakeItem);
         Play.FindItems();
         Play.Until(() => Data.currentSample == 2, 20);
         Assert.Equal(1, Data.successfulSamples);
     }
 
+    // Rules of job 8: the fake item's cup and the same item cup tapped twice are wrong.
     [Fact]
     public void FakeItemAndSameCupTwiceCountAsWrong()
     {
@@ -95,6 +98,7 @@ public class RoundTests
         TapExpectingWrong(Data.cupsWithItem[0]);
     }
 
+    // Job 9: stars and gold by successes, never lower, gold only above the best; unlock, save, repeat, next, shop.
     [Fact]
     public void TheRoundsWindow()
     {
@@ -125,6 +129,7 @@ public class RoundTests
         Play.Until(() => EngineHost.ActiveScene == "shop", 10);
     }
 
+    // Rule of jobs 7 and 9: time running out shows the items, then the window with no stars; home opens the map.
     [Fact]
     public void ARoundLostByTime()
     {
@@ -142,6 +147,7 @@ public class RoundTests
         Play.Until(() => EngineHost.ActiveScene == "mainMenu" && Play.Active("Canvas/levelMap/scroll"), 10);
     }
 
+    // Job 10: the prompt, then the challenge; completing it gives 3 stars and opens the next stage.
     [Fact]
     public void AChallengeLevelAtAStagesEnd()
     {
@@ -152,12 +158,13 @@ public class RoundTests
         Assert.Equal(3, Data.starsPerLevel[10]);
         Assert.Equal(11, Data.lastUnlockedLevel);
         Play.Click(Win + "buttons/btn_next");
-        Play.Until(() => EngineHost.ActiveScene == "gameScene" && Play.Active("Canvas/Game/topLeft/rounds"), 10);
+        Play.UntilCupsOpen();
         Assert.Equal(11, Data.currentLevel);
         Assert.Equal(GameMode.normal, Data.gameMode);
         Assert.Equal(DifficultyLevel.capybara, Data.difficultyLevel);
     }
 
+    // Job 18: after the last level's challenge, next shows the completion window with the gold; home goes to the menu.
     [Fact]
     public void GameCompleted()
     {
@@ -170,6 +177,7 @@ public class RoundTests
         Assert.True(Data.moneyAmount > 0);
         Play.Click("Canvas/Game/winGameWindow/btn_home");
         Play.Until(() => EngineHost.ActiveScene == "mainMenu", 10);
+        Play.Do("wait 1");
         Assert.True(Data.gameFinished);
         Assert.True(Play.Active("Canvas/btn_new_game"));
         Assert.False(Play.Active("Canvas/levelMap/scroll"));
