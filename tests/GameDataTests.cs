@@ -9,9 +9,7 @@ public class GameDataTests
     static GameData Fresh()
     {
         EngineHost.Reset();
-        string path = Path.Combine(Path.GetTempPath(), "cups-tests", Path.GetRandomFileName());
-        Directory.CreateDirectory(path);
-        EngineHost.PersistentDataPath = path;
+        EngineHost.PersistentDataPath = Play.NewFolder();
         return GameData.Instance;
     }
 

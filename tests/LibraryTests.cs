@@ -10,18 +10,11 @@ using Xunit;
 
 public class LibraryTests
 {
-    static string NewFolder()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "cups-tests", Path.GetRandomFileName());
-        Directory.CreateDirectory(path);
-        return path;
-    }
-
     [Fact]
     public void TypedPreferencesAreKeptInThePreferencesFile()
     {
         EngineHost.Reset();
-        string saved = NewFolder();
+        string saved = Play.NewFolder();
         EngineHost.PersistentDataPath = saved;
         AEDatabase.SetInt("level", 7);
         AEDatabase.SetFloat("volume", 0.25f);
@@ -40,7 +33,7 @@ public class LibraryTests
         PlayerPrefs.SetFloat("half__color__b", 1f);
         PlayerPrefs.Save();
 
-        EngineHost.PersistentDataPath = NewFolder();
+        EngineHost.PersistentDataPath = Play.NewFolder();
         Assert.False(AEDatabase.HasKey("level"));
         Assert.Empty(AEDatabase.GetIntArray("stars"));
         EngineHost.PersistentDataPath = saved;

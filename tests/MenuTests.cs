@@ -183,7 +183,7 @@ public class MenuTests
         Assert.True(Play.Active(Levels + "1/pointer/pointerHead"));
         Assert.True(Play.Active(Levels + "1/cup/pulsator"));
         Assert.False(Play.Active(Levels + "2/cup/pulsator"));
-        Assert.Equal("Level 2", Play.Find("Canvas/levelMap/popup/levelText").GetComponent<Text>().text);
+        Assert.Equal("Level 2", Play.Text("Canvas/levelMap/popup/levelText"));
         Play.Click("Canvas/levelMap/popup/btn_close");
         Assert.False(Play.Active("Canvas/levelMap/popup"));
         Assert.True(Play.Active("Canvas/levelMap/btn_back"));

@@ -12,10 +12,6 @@ public class ModeTests
     const string G = "Canvas/Game/";
     const string Window = G + "winWindow/window/";
 
-    static string Text(string path) => Play.Find(path).GetComponent<Text>().text;
-
-    static bool CupsOpen() => GameData.Instance.isTiming && Play.Game.cupsToShow.GetComponent<CanvasGroup>().interactable;
-
     static void Challenge(string mode)
     {
         Play.Start();
@@ -38,7 +34,7 @@ public class ModeTests
                 Play.Do("wait " + delay.ToString(CultureInfo.InvariantCulture));
             Play.FindItems();
         }
-        UntilWindow();
+        Play.UntilWindow();
         return moveTimes;
     }
 
@@ -52,16 +48,10 @@ public class ModeTests
         }
     }
 
-    static void UntilWindow()
-    {
-        WindowWin window = Play.Game.winWindow;
-        Play.Until(() => window.level.gameObject.activeInHierarchy && window.buttons.interactable, 30);
-    }
-
     static void AssertWindow(int score, int gold)
     {
-        Assert.Equal("Score " + score, Text(Window + "score/text"));
-        Assert.Equal("Gold " + gold, Text(Window + "gold/text"));
+        Assert.Equal("Score " + score, Play.Text(Window + "score/text"));
+        Assert.Equal("Gold " + gold, Play.Text(Window + "gold/text"));
     }
 
     static GameObject Bubble(string item)
@@ -73,7 +63,7 @@ public class ModeTests
         {
             if (Play.Active(Window + "buttons/btn_next") && Play.Game.winWindow.buttons.interactable)
                 Play.Click(Window + "buttons/btn_next");
-            else if (CupsOpen())
+            else if (Play.CupsOpen())
                 Play.TapCup(GameData.Instance.cupsWithItem[GameData.Instance.clickCounter]);
             else
                 EngineHost.Frame();
@@ -137,7 +127,7 @@ public class ModeTests
         float lastLeft = float.MaxValue;
         Loop(() => window.level.gameObject.activeInHierarchy, () =>
         {
-            if (CupsOpen())
+            if (Play.CupsOpen())
             {
                 Assert.True(GameData.Instance.timeLeftToClick < lastLeft);
                 lastLeft = GameData.Instance.timeLeftToClick;
@@ -145,12 +135,12 @@ public class ModeTests
             }
             EngineHost.Frame();
         }, 600);
-        UntilWindow();
+        Play.UntilWindow();
 
         int found = GameData.Instance.successfulSamples;
         Assert.True(found >= 3);
         Assert.Equal(60f, Play.Game.timer.maxValue);
-        Assert.Equal("Gold " + 10 * found, Text(Window + "gold/text"));
+        Assert.Equal("Gold " + 10 * found, Play.Text(Window + "gold/text"));
         Assert.Equal(10 * found, GameData.Instance.moneyAmount);
         Assert.True(Play.Active(Window + "stars/star_2"));
     }
@@ -166,7 +156,7 @@ public class ModeTests
         Play.Do("down " + G + "btn_slowMo");
         Play.Do("up " + G + "btn_slowMo");
         Assert.Equal(1, GameData.Instance.slowMoValue);
-        Assert.Equal("1", Text(G + "btn_slowMo/boost_value"));
+        Assert.Equal("1", Play.Text(G + "btn_slowMo/boost_value"));
         Assert.Equal(3, GameData.Instance.moveHorizontalyMultiplier);
         Assert.True(mixer.slowAudio.volume > 0 && mixer.normalAudio.volume == 0);
         Assert.False(Play.Game.btn_slowMo.interactable);
@@ -176,7 +166,7 @@ public class ModeTests
         Play.Until(() => mixer.normalAudio.isPlaying, 10);
         Play.Do("down " + G + "btn_slowMo");
         Play.Do("wait 1");
-        Assert.Equal(MultiLangauge.Instance.Get("BoostSlowMoDescription"), Text(G + "boosterDescription/description"));
+        Assert.Equal(MultiLangauge.Instance.Get("BoostSlowMoDescription"), Play.Text(G + "boosterDescription/description"));
         Play.Do("wait 2");
         Assert.Equal(0f, Time.timeScale);
         Play.Do("up " + G + "btn_slowMo");
@@ -212,7 +202,7 @@ public class ModeTests
         Play.Until(() => GameData.Instance.moneyAmount != money, 3);
         int gain = GameData.Instance.moneyAmount - money;
         Assert.True(gain >= 50 && gain <= 290 && gain % 10 == 0);
-        Assert.Equal(GameData.Instance.moneyAmount.ToString(), Text(G + "topLeft/gold/goldValue"));
+        Assert.Equal(GameData.Instance.moneyAmount.ToString(), Play.Text(G + "topLeft/gold/goldValue"));
         Assert.False(bubble.activeSelf);
     }
 
@@ -238,7 +228,7 @@ public class ModeTests
         Reroll(bubble, "slow_mo");
         Play.Click(G + "topLeft/bonus_bubble");
         Play.Until(() => GameData.Instance.slowMoValue == charges + 1, 3);
-        Assert.Equal((charges + 1).ToString(), Text(G + "btn_slowMo/boost_value"));
+        Assert.Equal((charges + 1).ToString(), Play.Text(G + "btn_slowMo/boost_value"));
     }
 
     [Fact] // 15: Escape or the app pausing opens the options and stops time; back resumes; home goes to the level map
@@ -294,7 +284,7 @@ public class ModeTests
         Play.Level(0);
         string[] answers = Enumerable.Range(1, 5).Select(i => MultiLangauge.Instance.Get("MasterAnswer" + i)).ToArray();
         Play.Click(G + "masterSpot");
-        string first = Text(G + "masterAnswer/text1") + "|" + Text(G + "masterAnswer/text2");
+        string first = Play.Text(G + "masterAnswer/text1") + "|" + Play.Text(G + "masterAnswer/text2");
         Assert.Contains(first, answers);
         Play.Do("wait 2.8");
         Assert.True(Play.Active(G + "masterAnswer"));
@@ -302,7 +292,7 @@ public class ModeTests
         Assert.False(Play.Active(G + "masterAnswer"));
 
         Play.Click(G + "masterSpot");
-        string second = Text(G + "masterAnswer/text1") + "|" + Text(G + "masterAnswer/text2");
+        string second = Play.Text(G + "masterAnswer/text1") + "|" + Play.Text(G + "masterAnswer/text2");
         Assert.Contains(second, answers);
         Assert.NotEqual(first, second);
     }

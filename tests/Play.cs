@@ -13,11 +13,18 @@ public static class Play
     /// <summary>Starts the host on a fresh data folder (or the given one) and waits for the main menu.</summary>
     public static void Start(string dataPath = null)
     {
-        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "cups-tests", Path.GetRandomFileName());
-        Directory.CreateDirectory(DataPath);
+        DataPath = dataPath ?? NewFolder();
         Host.Start(DataPath);
         Until(() => EngineHost.ActiveScene == "mainMenu", 10);
         EngineHost.Frame();
+    }
+
+    /// <summary>A fresh, empty data folder.</summary>
+    public static string NewFolder()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "cups-tests", Path.GetRandomFileName());
+        Directory.CreateDirectory(path);
+        return path;
     }
 
     public static string Do(string command)
@@ -38,6 +45,11 @@ public static class Play
         GameObject go = EngineHost.Find(path);
         Assert.True(go != null, "no object " + path);
         return go;
+    }
+
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<Text>().text;
     }
 
     public static bool Active(string path)
@@ -76,10 +88,23 @@ public static class Play
         get { return UnityEngine.Object.FindObjectOfType<Game>(); }
     }
 
+    /// <summary>Whether the cups take taps: a mix is over and the click timer runs.</summary>
+    public static bool CupsOpen()
+    {
+        return GameData.Instance.isTiming && Game.cupsToShow.GetComponent<CanvasGroup>().interactable;
+    }
+
     /// <summary>Waits until the cups take taps after a mix.</summary>
     public static void UntilCupsOpen()
     {
-        Until(() => GameData.Instance.isTiming && Find("Canvas/Game/cupsToShow").GetComponent<CanvasGroup>().interactable, 60);
+        Until(CupsOpen, 60);
+    }
+
+    /// <summary>Waits until the round's window is open and its buttons take taps.</summary>
+    public static void UntilWindow()
+    {
+        WindowWin window = Game.winWindow;
+        Until(() => window.level.gameObject.activeInHierarchy && window.buttons.interactable, 60);
     }
 
     /// <summary>Taps the button of the cup in the given slot.</summary>
@@ -124,8 +149,8 @@ public static class Play
             else
                 TapCup(EmptyCup());
             Until(() => !GameData.Instance.isTiming || window.level.gameObject.activeInHierarchy, 30);
-            Until(() => window.level.gameObject.activeInHierarchy || (GameData.Instance.isTiming && Find("Canvas/Game/cupsToShow").GetComponent<CanvasGroup>().interactable), 60);
+            Until(() => window.level.gameObject.activeInHierarchy || CupsOpen(), 60);
         }
-        Until(() => window.buttons.interactable, 30);
+        UntilWindow();
     }
 }

@@ -22,11 +22,6 @@ public class RoundTests
         Play.Level(level);
     }
 
-    static void UntilWindow()
-    {
-        Play.Until(() => Play.Active(Win + "level") && Play.Game.winWindow.buttons.interactable, 60);
-    }
-
     static void TapExpectingWrong(RectTransform cup)
     {
         RectTransform item = Data.cupsWithItem[0].GetComponentInChildren<Item>().transform as RectTransform;
@@ -46,11 +41,6 @@ public class RoundTests
         return n;
     }
 
-    static string Text(string path)
-    {
-        return Play.Find(path).GetComponent<Text>().text;
-    }
-
     static void StartChallenge()
     {
         Play.Until(() => Play.Active("Canvas/Game/challengeWindow/window"), 5);
@@ -65,9 +55,9 @@ public class RoundTests
     {
         StartAt(0);
         Play.UntilCupsOpen();
-        Assert.Equal("Round 1/10", Text("Canvas/Game/topLeft/rounds"));
+        Assert.Equal("Round 1/10", Play.Text("Canvas/Game/topLeft/rounds"));
         TapExpectingWrong(Play.EmptyCup());
-        Assert.Equal("Round 2/10", Text("Canvas/Game/topLeft/rounds"));
+        Assert.Equal("Round 2/10", Play.Text("Canvas/Game/topLeft/rounds"));
     }
 
     // Job 8: an anteater level deals two items and a fake one in another cup; finding both counts once.
@@ -106,7 +96,7 @@ public class RoundTests
         Play.Level(0);
         Play.Round(8);
         Assert.Equal(2, Stars());
-        Assert.Equal("Gold 80", Text(Win + "gold/text"));
+        Assert.Equal("Gold 80", Play.Text(Win + "gold/text"));
         Assert.Equal(80, Data.moneyAmount);
         Assert.Equal(1, Data.lastUnlockedLevel);
         SaveData saved = SaveData.FromBytes(Convert.FromBase64String(AEDatabase.GetString("playerProgress")));
@@ -117,7 +107,7 @@ public class RoundTests
         Play.Round(6);
         Assert.Equal(2, Stars());
         Assert.Equal(2, Data.starsPerLevel[0]);
-        Assert.Equal("Gold 0", Text(Win + "gold/text"));
+        Assert.Equal("Gold 0", Play.Text(Win + "gold/text"));
         Assert.Equal(80, Data.moneyAmount);
 
         Play.Click(Win + "buttons/btn_next");
@@ -138,7 +128,7 @@ public class RoundTests
         RectTransform item = Data.cupsWithItem[0].GetComponentInChildren<Item>().transform as RectTransform;
         Play.Until(() => Shown(item), 15);
         Assert.False(Play.Active(Win + "level"));
-        UntilWindow();
+        Play.UntilWindow();
         Assert.Equal(0, Stars());
         Assert.Equal(0, Data.starsPerLevel[0]);
         Assert.Equal(0, Data.lastUnlockedLevel);
@@ -173,7 +163,7 @@ public class RoundTests
         Play.Round();
         Play.Click(Win + "buttons/btn_next");
         Play.Until(() => Play.Active("Canvas/Game/winGameWindow"), 5);
-        Assert.Equal(Data.moneyAmount.ToString(), Text("Canvas/Game/winGameWindow/totalGold"));
+        Assert.Equal(Data.moneyAmount.ToString(), Play.Text("Canvas/Game/winGameWindow/totalGold"));
         Assert.True(Data.moneyAmount > 0);
         Play.Click("Canvas/Game/winGameWindow/btn_home");
         Play.Until(() => EngineHost.ActiveScene == "mainMenu", 10);

@@ -5,8 +5,6 @@ using Xunit;
 
 public class ShopTests
 {
-    static string Text(string path) => Play.Find(path).GetComponent<Text>().text;
-
     static string Sprite(string path) => Play.Find(path).GetComponent<Image>().sprite.name;
 
     static string Shown(string window) => Play.Find("Canvas/" + window).GetComponentInChildren<ShopItem>().GetComponent<Image>().sprite.name;
@@ -25,7 +23,7 @@ public class ShopTests
         Play.Start();
         ToShop();
         Play.Click("Canvas/btn_addGold");
-        Assert.Equal("10000", Text("Canvas/goldAmount"));
+        Assert.Equal("10000", Play.Text("Canvas/goldAmount"));
         foreach (string kind in new[] { "Backgrounds", "Boards", "Cups", "Ribbons" })
         {
             string window = "Canvas/" + kind.ToLower() + "Window/";
@@ -36,7 +34,7 @@ public class ShopTests
             Play.Click(window + "btn_confirm");
             Play.Click(window + "btn_back");
         }
-        Assert.Equal("5650", Text("Canvas/goldAmount"));
+        Assert.Equal("5650", Play.Text("Canvas/goldAmount"));
         Assert.Equal("cup_1", Sprite("Canvas/btn_buyCups"));
         Assert.Equal("ribbon_1_P", Sprite("Canvas/btn_buyRibbons/btn_ribbon_R"));
 
@@ -53,7 +51,7 @@ public class ShopTests
         Play.Click("Canvas/btn_buyBoosts");
         Play.Click("Canvas/boostersWindow/btn_buy");
         Play.Click("Canvas/boostersWindow/btn_buy");
-        Assert.Equal("2", Text("Canvas/boostersWindow/itemCount"));
+        Assert.Equal("2", Play.Text("Canvas/boostersWindow/itemCount"));
         Assert.Equal(2, GameData.Instance.slowMoValue);
         Assert.Equal(5050, GameData.Instance.moneyAmount);
 
@@ -77,11 +75,11 @@ public class ShopTests
         Play.Click("Canvas/btn_buyCups");
         Play.Click("Canvas/cupsWindow/btn_next");
         Play.Click("Canvas/cupsWindow/btn_next");
-        Assert.Equal("1000", Text("Canvas/cupsWindow/itemPrice"));
+        Assert.Equal("1000", Play.Text("Canvas/cupsWindow/itemPrice"));
         Assert.False(Play.Active("Canvas/cupsWindow/btn_buy"));
         Play.Click("Canvas/cupsWindow/btn_previous");
         Play.Click("Canvas/cupsWindow/btn_buy");
-        Assert.Equal("0", Text("Canvas/goldAmount"));
+        Assert.Equal("0", Play.Text("Canvas/goldAmount"));
         Play.Click("Canvas/cupsWindow/btn_back");
         Play.Click("Canvas/btn_buyBoosts");
         Assert.False(Play.Active("Canvas/boostersWindow/btn_buy"));

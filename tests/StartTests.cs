@@ -17,7 +17,7 @@ public class StartTests
         Assert.Equal(10, GameData.Instance.successfulSamples);
         Assert.Equal(3, GameData.Instance.starsPerLevel[0]);
         Assert.Equal(1, GameData.Instance.lastUnlockedLevel);
-        Assert.Equal("Gold " + GameData.Instance.moneyAmount, Play.Find("Canvas/Game/winWindow/window/gold/text").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("Gold " + GameData.Instance.moneyAmount, Play.Text("Canvas/Game/winWindow/window/gold/text"));
         Assert.True(GameData.Instance.moneyAmount > 0);
     }
 }
