@@ -139,7 +139,7 @@ public class GameData : MonoBehaviour
     #region Progress
 
     /// <summary>
-    /// A missing save, or one that SaveData refuses, starts a new game.
+    /// A missing save, or one that SaveData refuses, starts a new game. The volumes of the last run are read back.
     /// </summary>
     private void LoadPlayerProgress()
     {
@@ -170,11 +170,21 @@ public class GameData : MonoBehaviour
             save.ribbonRInGame = standardRibbonRInGame;
             save.boughtItems = new List<string> { standardBackgroundInGame, standardBoardInGame, standardCupInGame, standardRibbonLInGame };
         }
+
+        // Continue plays the saved level by that level's rules.
+        difficultyLevel = LevelDifficulty(currentLevel);
+        soundsVolume = AEDatabase.GetFloat("soundsVolume", soundsVolume);
+        musicVolume = AEDatabase.GetFloat("musicVolume", musicVolume);
     }
 
+    /// <summary>
+    /// The progress, and beside it the sound and music volumes.
+    /// </summary>
     public void SavePlayerProgress()
     {
         AEDatabase.SetString(progressKey, Convert.ToBase64String(SaveData.ToBytes(save)));
+        AEDatabase.SetFloat("soundsVolume", soundsVolume);
+        AEDatabase.SetFloat("musicVolume", musicVolume);
     }
 
     public bool IsItemBought(string itemName)

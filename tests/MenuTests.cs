@@ -106,6 +106,13 @@ public class MenuTests
         Assert.False(sound.Muted);
         Assert.Equal(0.6f, sound.sounds.volume, 3);
         Assert.Equal("sound_on", Play.Find(options + "start/btn_sound").GetComponent<Image>().sprite.name);
+
+        Play.Do("quit");
+        Play.Start(Play.DataPath);
+        Assert.Equal(0.6f, SoundManager.Instance.sounds.volume, 3);
+        Assert.Equal(0f, SoundManager.Instance.music.volume);
+        Play.Click("Canvas/btn_sound_options");
+        Assert.Equal(0.6f, Play.Find("Canvas/startOptions/start/soundsSlider").GetComponent<Slider>().value, 3);
     }
 
     // Job 4: credits open, scroll up by themselves, close, and open again from the top.
@@ -145,11 +152,15 @@ public class MenuTests
         Assert.False(Play.Active("Canvas/choose_game_mode/btn_shop"));
         Play.Click("Canvas/choose_game_mode/btn_start");
         Assert.True(Play.Active("Canvas/normalWindows"));
-        Scene("gameScene");
+        // The wait ends on the frame the game loads; its scripts have started before the next command.
+        Assert.Contains("scene gameScene", Play.Do("wait 2"));
+        Assert.False(Play.Active("Canvas/Game/winWindow/window/buttons"));
         Assert.Equal(GameMode.challenge, GameData.Instance.gameMode);
         Assert.True(GameData.Instance.loadFromMenu);
         Assert.NotEqual(DifficultyLevel.none, GameData.Instance.difficultyLevel);
 
+        GameData.Instance.currentLevel = 23;
+        GameData.Instance.SavePlayerProgress();
         Play.Start(Play.DataPath);
         GameData.Instance.gameMode = GameMode.challenge;
         Play.Click("Canvas/btn_continue");
@@ -159,6 +170,8 @@ public class MenuTests
         Play.Click("Canvas/continue_window/btn_start");
         Scene("gameScene");
         Assert.Equal(GameMode.normal, GameData.Instance.gameMode);
+        Assert.Equal(DifficultyLevel.anteater, GameData.Instance.difficultyLevel);
+        Assert.Equal(5, GameData.Instance.cupAmount);
     }
 
     // Job 6: the map shows locks and stars, centres on the last level played; a pick moves the pointer and opens the popup; close, then play.
