@@ -171,7 +171,7 @@ namespace Player
 
         /// <summary>
         /// The slow-motion button: Button + BoostButton (press and release; no onClick), its value as the first Text
-        /// under it, and the boost's description panel beside it.
+        /// under it, and the boost's description panel beside it, hidden as the scene holds it.
         /// </summary>
         static void BuildSlowMo(Transform root, Game game)
         {
@@ -184,6 +184,7 @@ namespace Player
             GameObject description = Kit.Image(root, "boosterDescription", "Other/description_field", Width / 2, 1100, 700, 300).gameObject;
             boost.boosterDescription = description;
             boost.description = Kit.Text(description.transform, "description", "", 0, 0, 640, 260);
+            description.SetActive(false);
             game.btn_slowMo = button;
         }
 

@@ -50,21 +50,26 @@ namespace Player
             EngineHost.LoadScene("loading");
         }
 
-        static bool sceneLoaded;
+        static int loadedFrame = -1;
 
         static void OnSceneLoaded(string name)
         {
-            sceneLoaded = true;
+            loadedFrame = Time.frameCount;
             Console.WriteLine("scene " + name);
         }
 
-        /// <summary>The frame after a command. When it loads a scene, one more frame runs so the new scene's scripts have
-        /// started (as the first frame Unity shows of it) before the next command.</summary>
+        /// <summary>The frame after a command.</summary>
         static void Step()
         {
-            sceneLoaded = false;
             EngineHost.Frame();
-            if (sceneLoaded)
+            Started();
+        }
+
+        /// <summary>When the last frame loaded a scene, one more frame runs so the new scene's scripts have started (as
+        /// the first frame Unity shows of it) before the next command.</summary>
+        static void Started()
+        {
+            if (loadedFrame == Time.frameCount)
                 EngineHost.Frame();
         }
 
@@ -252,6 +257,7 @@ namespace Player
                 return;
             }
             EngineHost.Run(seconds);
+            Started();
         }
 
         static void Show(string path)

@@ -86,6 +86,7 @@ public class ModeTests
     {
         Challenge("btn_challenge_mode");
         Assert.False(Play.Active(G + "btn_slowMo"));
+        Assert.False(Play.Active(G + "boosterDescription"));
         float[] moveTimes = FindAll(0);
         Assert.True(moveTimes[1] < moveTimes[0] && moveTimes[5] < moveTimes[4] && moveTimes[9] < moveTimes[5]);
         AssertWindow(2175, 100);
@@ -175,7 +176,7 @@ public class ModeTests
         Assert.Equal(1, GameData.Instance.slowMoValue);
     }
 
-    [Fact] // 13 rule: without charges the boost refuses presses: no slowing, no description, no pause
+    [Fact] // 13 rule: without charges a short press changes nothing; a long press shows the shop hint and pauses until released
     public void SlowMotionWithoutCharges()
     {
         Play.Start();
@@ -183,12 +184,20 @@ public class ModeTests
         Play.Level(0);
         CupsMixer mixer = Play.Game.mixer;
         Play.Until(() => mixer.normalAudio.isPlaying, 10);
-        Assert.Contains("not interactable", Play.Do("down " + G + "btn_slowMo"));
+        Assert.Contains("refused " + G + "btn_slowMo: not interactable", Play.Do("click " + G + "btn_slowMo"));
+        Play.Do("down " + G + "btn_slowMo");
         Play.Do("up " + G + "btn_slowMo");
-        Play.Do("wait 1");
+        Play.Do("wait 0.2");
         Assert.Equal(0, GameData.Instance.slowMoValue);
         Assert.Equal(1, GameData.Instance.moveHorizontalyMultiplier);
         Assert.True(mixer.normalAudio.volume > 0);
+        Assert.False(Play.Active(G + "boosterDescription"));
+
+        Play.Do("down " + G + "btn_slowMo");
+        Play.Do("wait 1");
+        Assert.Equal(MultiLangauge.Instance.Get("BuyBoostInShop"), Play.Text(G + "boosterDescription/description"));
+        Assert.Equal(0f, Time.timeScale);
+        Play.Do("up " + G + "btn_slowMo");
         Assert.False(Play.Active(G + "boosterDescription"));
         Assert.Equal(1f, Time.timeScale);
     }

@@ -206,7 +206,7 @@ namespace UnityEngine
         /// <summary>Pointer down, up and click on the object; null when delivered, else why it is refused.</summary>
         public static string Click(GameObject go)
         {
-            string refused = Refusal(go, out PointerEventData data);
+            string refused = Refusal(go, out PointerEventData data, true);
             if (refused != null) return refused;
             bool delivered = Deliver<IPointerDownHandler>(go, h => h.OnPointerDown(data))
                 | Deliver<IPointerUpHandler>(go, h => h.OnPointerUp(data))
@@ -226,7 +226,8 @@ namespace UnityEngine
             return refused ?? (Deliver<IPointerUpHandler>(go, h => h.OnPointerUp(data)) ? null : "no handler");
         }
 
-        static string Refusal(GameObject go, out PointerEventData data)
+        /// <summary>A non-interactable Selectable refuses only clicks: pointer down and up still reach the handlers, as in Unity.</summary>
+        static string Refusal(GameObject go, out PointerEventData data, bool click = false)
         {
             data = null;
             if (!go) return "destroyed";
@@ -239,7 +240,7 @@ namespace UnityEngine
                         if (!group.blocksRaycasts) return "raycasts blocked (CanvasGroup)";
                     }
             foreach (Component c in go.components)
-                if (c is Selectable s && s.enabled && !s.IsInteractable()) return "not interactable";
+                if (click && c is Selectable s && s.enabled && !s.IsInteractable()) return "not interactable";
 
             Vector2 screen = RectTransformUtility.ScreenPointOfCentre(go.transform);
             for (Transform t = go.transform; !(t is null); t = t.parentTransform)
