@@ -140,9 +140,8 @@ public class LibraryTests
     public void ScaleTimelineScalesTheBoneBeforeBetweenAndAfterKeys()
     {
         var timeline = new ScaleTimeline(2);
-        float[] frames = timeline.frames;
-        frames[0] = 0; frames[1] = 1; frames[2] = 1;
-        frames[3] = 2; frames[4] = 3; frames[5] = 2;
+        timeline.SetFrame(0, 0, 1, 1);
+        timeline.SetFrame(1, 2, 3, 2);
         Skeleton skeleton = OneBone(0, 2, 1);
         Bone bone = skeleton.bones[0];
 
@@ -155,7 +154,7 @@ public class LibraryTests
         Assert.Equal(1.75f, bone.scaleY, 3);
 
         var late = new ScaleTimeline(1);
-        late.frames[0] = 1; late.frames[1] = 2; late.frames[2] = 2;
+        late.SetFrame(0, 1, 2, 2);
         Skeleton untouched = OneBone(0, 1, 1);
         late.Apply(untouched, 0, 0.5f, null, 1);
         Assert.Equal(1f, untouched.bones[0].scaleX);

@@ -42,5 +42,31 @@ namespace Spine {
 			bone.x += (bone.data.x + lastFrameX + (frames[frameIndex + FRAME_X] - lastFrameX) * percent - bone.x) * alpha;
 			bone.y += (bone.data.y + lastFrameY + (frames[frameIndex + FRAME_Y] - lastFrameY) * percent - bone.y) * alpha;
 		}
+
+		public void SetFrame (int frameIndex, float time, float x, float y) {
+			// Turns the key number into its float offset.
+			frameIndex *= 3;
+			frames[frameIndex] = time;
+			frames[frameIndex + FRAME_X] = x;
+			frames[frameIndex + FRAME_Y] = y;
+		}
+
+		public int BoneIndex {
+			set {
+				this.boneIndex = value;
+			}
+			get {
+				return boneIndex;
+			}
+		}
+
+		public float[] Frames {
+			set {
+				this.frames = value;
+			}
+			get {
+				return frames;
+			}
+		}
 	}
 }
