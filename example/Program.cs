@@ -62,18 +62,11 @@ namespace Player
         static void Step()
         {
             EngineHost.Frame();
-            Started();
         }
 
-        /// <summary>When the last frame loaded a scene, one more frame runs so the new scene's scripts have started (as
-        /// the first frame Unity shows of it) before the next command.</summary>
-        static void Started()
-        {
-            if (loadedFrame == Time.frameCount)
-                EngineHost.Frame();
-        }
-
-        /// <summary>Runs one command line and returns what it printed (scene loads and opened addresses included).</summary>
+        /// <summary>Runs one command line and returns what it printed (scene loads and opened addresses included). When
+        /// the command's last frame loaded a scene, one more frame runs so the new scene's scripts have started (as the
+        /// first frame Unity shows of it) before the next command.</summary>
         public static string Execute(string line)
         {
             TextWriter console = Console.Out;
@@ -82,6 +75,8 @@ namespace Player
             try
             {
                 Run(line);
+                if (loadedFrame == Time.frameCount)
+                    EngineHost.Frame();
             }
             finally
             {
@@ -257,7 +252,6 @@ namespace Player
                 return;
             }
             EngineHost.Run(seconds);
-            Started();
         }
 
         static void Show(string path)

@@ -69,7 +69,7 @@ public class MenuTests
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // Job 3: sliders set the volumes in the menu and the game, both at zero mutes, the sound button toggles mute.
+    // Job 3: sliders set the volumes in the menu and the game, both at zero mutes, the sound button toggles mute; the volumes are kept across starts.
     [Fact]
     public void SoundOptions()
     {
@@ -131,7 +131,7 @@ public class MenuTests
         Assert.True(content.localPosition.y < top + 20);
     }
 
-    // Job 5: normal opens the map, the shop goes there and back, challenge loads the game with a random difficulty, continue offers normal.
+    // Job 5: normal opens the map, the shop goes there and back, challenge loads the game with a random difficulty, continue offers normal and plays the saved level by its rules.
     [Fact]
     public void ChooseAMode()
     {
