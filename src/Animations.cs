@@ -54,7 +54,7 @@ public class Animations : MonoBehaviour
             {
                 // The old animation object must be destroyed before UnloadUnusedAssets, or its
                 // assets still count as used.
-                Destroy(currentAnimation.gameObject);
+                DestroyImmediate(currentAnimation.gameObject);
             }
             Resources.UnloadUnusedAssets();
 

@@ -68,10 +68,14 @@ IEventSystemHandler, IPointerDownHandler, IPointerUpHandler
                 HideBoostDescription();
                 isLongPress = false;
             }
-            else if (!isClicked && isShortPress && button.interactable)
+            else if (!isClicked && isShortPress)
             {
+                // A release while the button is not interactable ends the press without slow motion.
                 isShortPress = false;
-                game.SlowMoClick();
+                if (button.interactable)
+                {
+                    game.SlowMoClick();
+                }
             }
         }
     }

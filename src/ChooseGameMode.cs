@@ -82,9 +82,9 @@ public class ChooseGameMode : MonoBehaviour
         // The flag set by Shop is used up here, so the window reopens only once after the shop.
         GameData.Instance.showChooseModeWindow = false;
         GameData.Instance.inMainMenu = false;
-        // Only the day of the month (1 to 31) is kept, so daily availability compares day numbers,
-        // not full dates.
-        currentDay = DateTime.Now.Day;
+        // The day number counts from the calendar's start, so the same day of another month is
+        // another day.
+        currentDay = (DateTime.Today - DateTime.MinValue).Days;
         SetButtons();
     }
 
@@ -128,7 +128,7 @@ public class ChooseGameMode : MonoBehaviour
     /// </summary>
     void CheckDailyAvailable()
     {
-        // A missing key reads as 0, which never equals a day of the month, so daily play is open
+        // A missing key reads as 0, which never equals today's day number, so daily play is open
         // on first launch.
         int oldDay = AEDatabase.HasKey("oldDay") ? AEDatabase.GetInt("oldDay", 0) : 0;
         if (oldDay != currentDay)

@@ -50,9 +50,12 @@ public class Cup : MonoBehaviour, ICanvasRaycastFilter
         game = FindObjectOfType<Game>();
         cupCollider = GetComponentInChildren<Collider2D>();
         button = GetComponentInChildren<Button>();
-        cupAnim = button.GetComponent<Animator>();
-        cupAnim.enabled = false;
-        rectTrans = button.GetComponent<RectTransform>();
+        if (button != null)
+        {
+            cupAnim = button.GetComponent<Animator>();
+            cupAnim.enabled = false;
+            rectTrans = button.GetComponent<RectTransform>();
+        }
 	
 	}
 

@@ -194,8 +194,9 @@ public class CupsMixer : MonoBehaviour
                     if (theSameChildrenCounter > 2)
                     {
                         // Removing one cup of the repeated pair forces a different pair, but only
-                        // when a third cup exists. With exactly two cups the same pair is kept.
-                        if (list.Count > 2)
+                        // when a third cup exists (the list has already lost the picked pair). With
+                        // exactly two cups the same pair is kept.
+                        if (list.Count > 0)
                         {
                             theSameChildrenCounter = 0;
                             Functions.AddChildrenToList(parent, list);
@@ -203,6 +204,10 @@ public class CupsMixer : MonoBehaviour
                             GetRandomChildren(list, children, 2);
                         }
                     }
+                }
+                else
+                {
+                    theSameChildrenCounter = 0;
                 }
             }
 
@@ -267,6 +272,10 @@ public class CupsMixer : MonoBehaviour
                 }
                 theSamedirectionCounter = 0;
             }
+        }
+        else
+        {
+            theSamedirectionCounter = 0;
         }
 
         cupMoveDirection = randomDirection;

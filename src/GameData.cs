@@ -387,7 +387,7 @@ public class GameData : MonoBehaviour
         levelMapVisible = false;
         if (gameMode == GameMode.daily)
         {
-            AEDatabase.SetInt("oldDay", DateTime.Now.Day);
+            AEDatabase.SetInt("oldDay", (DateTime.Today - DateTime.MinValue).Days);
         }
     }
 

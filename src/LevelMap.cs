@@ -165,6 +165,7 @@ public class LevelMap : MonoBehaviour
         {
             curPick.GetComponentInChildren<LevelCupPulsation>().StopPulsation();
             prevPick = curPick;
+            prevPick.DeselectLevel();
             curPick = level;
             // Longer jumps move the pointer more slowly, capped at twice the base time.
             // Neighbouring levels give 0.2 s and jumps of two or more give 0.4 s. A reselected

@@ -48,12 +48,12 @@ public class ShopWindow : MonoBehaviour
     void Awake()
     {
         shop = GetComponentInParent<Shop>();
-        // Set once in Awake, yet cleared on every disable.
-        shop.buying = true; 
     }
 
     void OnEnable()
     {
+        // Set on every enable, as it is cleared on every disable.
+        shop.buying = true; 
         TurnOffItems();
         SetCurrentItem();
         StartCoroutine(HorizontalSwipes());
@@ -168,14 +168,11 @@ public class ShopWindow : MonoBehaviour
                         break;
                     case TouchPhase.Ended:
                         float swipeTime = Time.time - startTime;
-                        float swipeDist = (touch.position - startPos).magnitude;
-                        // A swipe needs under 1 second and over 14 pixels of total travel, any
-                        // direction counted.
+                        float swipeDist = Mathf.Abs(touch.position.x - startPos.x);
+                        // A swipe needs under 1 second and over 14 pixels of horizontal travel.
                         if (couldBeSwipe && (swipeTime < maxSwipeTime) && (swipeDist > minSwipeDist))
                         {
                             couldBeSwipe = false;
-                            // Sign is 1 for zero horizontal travel, so a purely vertical short
-                            // swipe counts as right and goes back.
                             float swipeDirection = Mathf.Sign(touch.position.x - startPos.x);
                             // swipe left to right
                             if (swipeDirection == 1f)

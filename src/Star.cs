@@ -42,7 +42,6 @@ public class Star : MonoBehaviour {
 	}
 
 	public void ShowStarInstant(float delay){
-		anim.SetTrigger("instant");
 		StartCoroutine(StartAnimatorWithDelay(delay, "instant"));
 	}
 	IEnumerator StartAnimatorWithDelay(float delay,string paramName){

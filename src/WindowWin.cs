@@ -479,9 +479,9 @@ public class WindowWin : MonoBehaviour
 
 
             // A full-score round is worth ten coins. With moneyRound 10 and 10 rounds, coinValue
-            // is 10, so moneyTmp 30 flies 3 coins.
+            // is 10, so moneyTmp 30 flies 3 coins; a payout below one coin value flies one.
             coinValue = GameData.Instance.moneyRound * GameData.Instance.numberOfRounds / 10;
-            coinsNumber = GameData.Instance.moneyTmp / coinValue;
+            coinsNumber = Mathf.Max(GameData.Instance.moneyTmp / coinValue, GameData.Instance.moneyTmp > 0 ? 1 : 0);
 
             starsAmount = 0;
             if (GameData.Instance.successfulSamples < GameData.Instance.samplesToWin1Star)
@@ -701,7 +701,7 @@ public class WindowWin : MonoBehaviour
             coinsAudio.Play();
 
 
-            // The counter rebuilds the payout: each landing coin adds coinValue.
+            // The counter rebuilds the payout: each landing coin adds coinValue and the last one the rest.
             tempGoldValue = 0; // to update
 
             // how fast coins numbers show up
@@ -734,7 +734,7 @@ public class WindowWin : MonoBehaviour
         coins[index].gameObject.SetActive(false);
         coins[index].SetParent(coinsParent);
 
-        tempGoldValue += coinValue;
+        tempGoldValue = index == coinsNumber - 1 ? GameData.Instance.moneyTmp : tempGoldValue + coinValue;
         UpdateGold(tempGoldValue);
 
         ParticleSystem pS = GetClickParticle();

@@ -174,6 +174,6 @@ public class GameDataTests
         Assert.False(AEDatabase.HasKey("oldDay"));
         data.gameMode = GameMode.daily;
         data.StartGame();
-        Assert.Equal(DateTime.Now.Day, AEDatabase.GetInt("oldDay"));
+        Assert.Equal((DateTime.Today - DateTime.MinValue).Days, AEDatabase.GetInt("oldDay"));
     }
 }

@@ -201,9 +201,16 @@ public class MenuTests
         Assert.False(Play.Active("Canvas/levelMap/popup"));
         Assert.True(Play.Active("Canvas/levelMap/btn_back"));
 
+        // A level tapped while another pick still moves the pointer can be picked again.
+        Play.Do("wait 1");
+        Play.Click(Levels + 0);
+        Play.Click(Levels + 3);
+        Play.Do("wait 2");
+        Play.Click("Canvas/levelMap/popup/btn_close");
         Play.Do("wait 1");
         Play.Click(Levels + 0);
         Play.Until(() => Play.Active("Canvas/levelMap/popup"), 5);
+        Assert.Equal("Level 1", Play.Text("Canvas/levelMap/popup/levelText"));
         Play.Click("Canvas/levelMap/popup/btn_play");
         Scene("gameScene");
         Assert.Equal(0, data.currentLevel);
@@ -240,7 +247,7 @@ public class MenuTests
         Assert.Contains("not interactable", Play.Do("click Canvas/choose_game_mode/btn_daily_mode"));
 
         Play.Click("Canvas/choose_game_mode/btn_back");
-        AEDatabase.SetInt("oldDay", DateTime.Now.Day % 28 + 1);
+        AEDatabase.SetInt("oldDay", (DateTime.Today.AddMonths(-1) - DateTime.MinValue).Days);
         Play.Click("Canvas/btn_new_game");
         Play.Click("Canvas/choose_game_mode/btn_daily_mode");
         Assert.True(Play.Active("Canvas/choose_game_mode/btn_daily_mode_selected"));

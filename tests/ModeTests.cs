@@ -103,8 +103,11 @@ public class ModeTests
     public void GrandChallengePaysOnlyAboveItsBests()
     {
         Challenge("btn_challenge_mode");
+        // The best gold of an earlier capybara run with one success: the 15 paid do not split over the ten coins.
+        GameData.Instance.grandChallengeMoney = 15;
         Play.Round(3);
-        AssertWindow(495, 30);
+        AssertWindow(495, 15);
+        Assert.Equal(30, GameData.Instance.grandChallengeMoney);
 
         Play.Click(Window + "buttons/btn_repeat");
         FindAll(1.2f);
@@ -117,7 +120,7 @@ public class ModeTests
         AssertWindow(0, 0);
         Assert.Equal(1810, GameData.Instance.grandChallengeScores);
         Assert.Equal(100, GameData.Instance.grandChallengeMoney);
-        Assert.Equal(100, GameData.Instance.moneyAmount);
+        Assert.Equal(85, GameData.Instance.moneyAmount);
     }
 
     [Fact] // 12: the daily challenge, one timer for the game, gold per success, then the window
@@ -200,6 +203,14 @@ public class ModeTests
         Play.Do("up " + G + "btn_slowMo");
         Assert.False(Play.Active(G + "boosterDescription"));
         Assert.Equal(1f, Time.timeScale);
+
+        // A short press without charges is not kept: a charge won later waits for its own press.
+        Play.Do("down " + G + "btn_slowMo");
+        Play.Do("up " + G + "btn_slowMo");
+        GameData.Instance.slowMoValue = 1;
+        Play.Until(() => Play.Game.btn_slowMo.interactable, 30);
+        Play.Do("wait 0.2");
+        Assert.Equal(1, GameData.Instance.slowMoValue);
     }
 
     [Fact] // 14: after enough successes the bonus bubble floats; tapping a coin bubble gives gold

@@ -1,5 +1,7 @@
 // Rounds through the host: wrong cups, harder levels, the round's window, challenge levels and the game's end.
 using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -58,6 +60,34 @@ public class RoundTests
         Assert.Equal("Round 1/10", Play.Text("Canvas/Game/topLeft/rounds"));
         TapExpectingWrong(Play.EmptyCup());
         Assert.Equal("Round 2/10", Play.Text("Canvas/Game/topLeft/rounds"));
+    }
+
+    // Rule of job 7: with three cups the same pair is not swapped a fourth time running.
+    [Fact]
+    public void ThreeCupsDoNotSwapTheSamePairFourTimesRunning()
+    {
+        StartAt(6);
+        Play.UntilCupsOpen();
+        Assert.Equal(3, Data.cupAmount);
+        Data.isTiming = false; // the cups wait for a tap while the test mixes
+        CupsMixer mixer = Play.Game.mixer;
+        FieldInfo last = typeof(CupsMixer).GetField("lastChildren", BindingFlags.NonPublic | BindingFlags.Instance);
+        mixer.StartCoroutine(mixer.MixCups(Data.cupsToShow, 400));
+        object seen = last.GetValue(mixer);
+        RectTransform[] pair = new RectTransform[0];
+        int run = 0;
+        Play.Until(() =>
+        {
+            RectTransform[] previous = (RectTransform[])last.GetValue(mixer);
+            if (previous != seen && previous.Length == 2)
+            {
+                run = pair.Length == 2 && previous.Contains(pair[0]) && previous.Contains(pair[1]) ? run + 1 : 1;
+                pair = previous;
+                Assert.True(run <= 3, "the same pair four times running");
+            }
+            seen = previous;
+            return Data.isTiming;
+        }, 400);
     }
 
     // Job 8: an anteater level deals two items and a fake one in another cup; finding both counts once.

@@ -38,6 +38,11 @@ namespace UnityEngine
             else if (obj) Engine.pendingDestroy.Add(obj);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (obj) Engine.DestroyNow(obj);
+        }
+
         /// <summary>Keeps a root object (or a component's root object) across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
