@@ -84,7 +84,7 @@ public class ChooseGameMode : MonoBehaviour
         GameData.Instance.inMainMenu = false;
         // The day number counts from the calendar's start, so the same day of another month is
         // another day.
-        currentDay = (DateTime.Today - DateTime.MinValue).Days;
+        currentDay = GameData.Today;
         SetButtons();
     }
 

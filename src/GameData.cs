@@ -377,6 +377,14 @@ public class GameData : MonoBehaviour
     }
 
     /// <summary>
+    /// Today's day number, counted from the calendar's start, as the daily challenge stores and compares it.
+    /// </summary>
+    public static int Today
+    {
+        get { return (DateTime.Today - DateTime.MinValue).Days; }
+    }
+
+    /// <summary>
     /// Called when the game scene starts. A daily game records its day, which closes the daily
     /// challenge until the next day.
     /// </summary>
@@ -387,7 +395,7 @@ public class GameData : MonoBehaviour
         levelMapVisible = false;
         if (gameMode == GameMode.daily)
         {
-            AEDatabase.SetInt("oldDay", (DateTime.Today - DateTime.MinValue).Days);
+            AEDatabase.SetInt("oldDay", Today);
         }
     }
 

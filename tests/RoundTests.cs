@@ -73,19 +73,17 @@ public class RoundTests
         CupsMixer mixer = Play.Game.mixer;
         FieldInfo last = typeof(CupsMixer).GetField("lastChildren", BindingFlags.NonPublic | BindingFlags.Instance);
         mixer.StartCoroutine(mixer.MixCups(Data.cupsToShow, 400));
-        object seen = last.GetValue(mixer);
         RectTransform[] pair = new RectTransform[0];
         int run = 0;
         Play.Until(() =>
         {
             RectTransform[] previous = (RectTransform[])last.GetValue(mixer);
-            if (previous != seen && previous.Length == 2)
+            if (previous != pair && previous.Length == 2)
             {
                 run = pair.Length == 2 && previous.Contains(pair[0]) && previous.Contains(pair[1]) ? run + 1 : 1;
                 pair = previous;
                 Assert.True(run <= 3, "the same pair four times running");
             }
-            seen = previous;
             return Data.isTiming;
         }, 400);
     }
