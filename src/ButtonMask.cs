@@ -42,22 +42,22 @@ public class ButtonMask : MonoBehaviour, ICanvasRaycastFilter
         _sprite = _image.sprite;
 
         //calculate transparent pixel and reaction or not
-        var shap1 = (RectTransform)(transform);
+        var rectTrans = (RectTransform)transform;
         Vector2 lp;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)transform, sp,
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTrans, sp,
             eventCamera, out lp);
         // The local point is measured from the rect's pivot; adding pivot times size moves it to
         // the bottom-left corner. For example, with pivot 0.5 and width 200, -100 becomes 0.
-        var lpx = lp.x + shap1.pivot.x*shap1.rect.width;
+        var lpx = lp.x + rectTrans.pivot.x*rectTrans.rect.width;
         //for mask's pivot is 0.5 rather than 0
-        var lpy = lp.y + shap1.pivot.y*shap1.rect.height;
+        var lpy = lp.y + rectTrans.pivot.y*rectTrans.rect.height;
 
         //where is local point in scaled image(but bigger than sprite size)
         var lp2 = new Vector2(lpx, lpy);
 
         //get position between sprite and scaled bigger sprite
         var tr = _sprite.textureRect;
-        var rt = shap1.rect;
+        var rt = rectTrans.rect;
         int x = 0, y = 0;
         switch (_image.type)
         {

@@ -23,10 +23,11 @@ namespace Spine {
 
 			Bone bone = skeleton.bones[boneIndex];
 
+			float amount;
 			if (time >= frames[frames.Length - 2]) { // Time is after last frame.
 				// The target is relative to setup rotation and wrapped into [-180, 180] so the
 				// bone turns the short way: 350 becomes -10.
-				float amount = bone.data.rotation + frames[frames.Length - 1] - bone.rotation;
+				amount = bone.data.rotation + frames[frames.Length - 1] - bone.rotation;
 				while (amount > 180) 
 					amount -= 360;
 				while (amount < -180)
@@ -45,19 +46,19 @@ namespace Spine {
 			// Curve index is the pair index minus one: frameIndex 4 uses curve 1.
 			percent = GetCurvePercent((frameIndex >> 1) - 1, percent < 0 ? 0 : (percent > 1 ? 1 : percent));
 
-			float amount_ = frames[frameIndex + FRAME_VALUE] - lastFrameValue;
+			amount = frames[frameIndex + FRAME_VALUE] - lastFrameValue;
 			// A key delta from 170 to -170 becomes +20, not -340.
-			while (amount_ > 180)
-				amount_ -= 360;
-			while (amount_ < -180)
-				amount_ += 360;
-			amount_ = bone.data.rotation + (lastFrameValue + amount_ * percent) - bone.rotation;
+			while (amount > 180)
+				amount -= 360;
+			while (amount < -180)
+				amount += 360;
+			amount = bone.data.rotation + (lastFrameValue + amount * percent) - bone.rotation;
 			// Wrapped again so the alpha mix from the current rotation also takes the short path.
-			while (amount_ > 180)
-				amount_ -= 360;
-			while (amount_ < -180)
-				amount_ += 360;
-			bone.rotation += amount_ * alpha;
+			while (amount > 180)
+				amount -= 360;
+			while (amount < -180)
+				amount += 360;
+			bone.rotation += amount * alpha;
 		}
 
 		public void SetFrame (int frameIndex, float time, float angle) {
