@@ -355,8 +355,7 @@ public class AEDatabase : MonoBehaviour
 
 	public static _PrefixVar<float> _PrefixVarFloat(string name, float defaultValue)
 	{
-		// The second semicolon is an empty statement and has no effect.
-		return new _PrefixVar<float>(name,defaultValue) {getValue = AEDatabase.GetFloat, setValue = AEDatabase.SetFloat}; ;
+		return new _PrefixVar<float>(name,defaultValue) {getValue = AEDatabase.GetFloat, setValue = AEDatabase.SetFloat};
 	}
 
 	public static _PrefixVar<Vector3> _PrefixVarVector3(string name)

@@ -83,7 +83,7 @@ public class BonusBubble : MonoBehaviour, IPointerClickHandler
 
         for (int i = 0; i < items.Length; i++)
         {
-            items[i].gameObject.SetActive(items[i] == randomItem ? true : false);
+            items[i].gameObject.SetActive(items[i] == randomItem);
         }
     }
 

@@ -178,13 +178,11 @@ public class ChallengeWindow : MonoBehaviour
     /// if grand challenge set to bigGepardogrys tranform</param>
     void LoadAnimation(Transform animationParent)
     {
-        GameObject temp = null;
         // Unity's null check also treats a destroyed object as missing, so a new animation is
         // loaded after StartChallenge.
         if (!gepardogrys)
         {
-            temp = Instantiate(Resources.Load(masterAnimationFolder + "gepardogrys")) as GameObject;
-            gepardogrys = temp;
+            gepardogrys = Instantiate(Resources.Load(masterAnimationFolder + "gepardogrys")) as GameObject;
         }
         Transform animTransform = gepardogrys.transform;
         animTransform.SetParent(animationParent);

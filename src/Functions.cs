@@ -463,7 +463,7 @@ public class Functions
         }
         else
         {
-            canv.interactable = enable ? true : false;
+            canv.interactable = enable;
             canv.alpha = endAlphaValue;
         }
     }

@@ -417,7 +417,7 @@ public class Game : MonoBehaviour
     private void UpdateSlowMo()
     {
         // The button is usable only with charges left and slow motion not yet used in this sample.
-        btn_slowMo.interactable = (GameData.Instance.slowMoValue > 0 && !slowMoActive) ? true : false;
+        btn_slowMo.interactable = GameData.Instance.slowMoValue > 0 && !slowMoActive;
         slowMo_value.text = GameData.Instance.slowMoValue.ToString();
     }
 
@@ -724,7 +724,7 @@ public class Game : MonoBehaviour
 
             for (int i = currentCups.Count; i < cupsToShow.Length; i++)
             {
-                GameObject go = Instantiate(cupPrefab, transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(cupPrefab, transform.position, Quaternion.identity);
                 RectTransform goRect = go.GetComponent<RectTransform>();
                 currentCups.Add(goRect);
                 // Bottom-centre pivot, so the cup sits on its place and lifts from its base.

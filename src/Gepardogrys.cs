@@ -12,6 +12,6 @@ public class Gepardogrys : MonoBehaviour {
     {
         float val = UnityEngine.Random.Range(0f, 1f);
         // Picks one of two animator states with roughly even odds each time the object is enabled.
-        animator.SetBool("anim", val > 0.5f ? true : false);
+        animator.SetBool("anim", val > 0.5f);
     }
 }

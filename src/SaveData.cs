@@ -104,8 +104,7 @@ public class SaveData {
             // Rewind after writing, otherwise Deserialize starts at the end of the stream.
             memStream.Seek(0, SeekOrigin.Begin);
             // Throws on unexpected types or damaged bytes; null data fails earlier at data.Length.
-            SaveData obj = (SaveData)binForm.Deserialize(memStream);
-            return obj;
+            return (SaveData)binForm.Deserialize(memStream);
         }
     }
 

@@ -68,7 +68,7 @@ public class ShopWindow : MonoBehaviour
         btn_buy.SetActive(false);
         btn_confirm.gameObject.SetActive(false);
         // Navigation is hidden for zero or one item; an empty array still fails in SetCurrentItem.
-        bool btnNavActive = itemsToBuy.Length <= 1 ? false : true;
+        bool btnNavActive = itemsToBuy.Length > 1;
         btn_next.SetActive(btnNavActive);
         btn_previous.SetActive(btnNavActive);
     }

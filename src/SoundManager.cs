@@ -415,8 +415,7 @@ public class SoundManager : MonoBehaviour {
             tmpMasterHappySounds.AddRange(masterHappy);
         }
 
-        AudioClip clip = null; 
-        clip = tmpMasterHappySounds[Random.Range(0, tmpMasterHappySounds.Count)];
+        AudioClip clip = tmpMasterHappySounds[Random.Range(0, tmpMasterHappySounds.Count)];
         tmpMasterHappySounds.Remove(clip);
         return clip;
     }

@@ -249,7 +249,7 @@ public class WindowWin : MonoBehaviour
                 else
                 {
                     // After a failed round that was itself a repeat, next stays disabled.
-                    btn_next.interactable = GameData.Instance.repeatGame ? false : true;
+                    btn_next.interactable = !GameData.Instance.repeatGame;
                     btn_repeat_iamge.sprite = repeat;
                     SetRepeatButton(RepeatRound);
                 }
@@ -294,7 +294,7 @@ public class WindowWin : MonoBehaviour
             }
             else
             {
-                btn_next.interactable = GameData.Instance.repeatGame ? false : true;
+                btn_next.interactable = !GameData.Instance.repeatGame;
             }
 
             btn_repeat.interactable = true;
@@ -797,7 +797,7 @@ public class WindowWin : MonoBehaviour
         game.windowVisible = enable;
 
         // show only if you like it not only when window open
-        btn_rate.SetActive(enable && GameData.Instance.rateWindowVisible ? true : false);
+        btn_rate.SetActive(enable && GameData.Instance.rateWindowVisible);
 
 
         foreach (GameObject go in children)
