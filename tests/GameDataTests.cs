@@ -1,4 +1,4 @@
-// Tests of GameData: the level rules the jobs rest on and the saved progress.
+// Tests of GameData: the level rules the game rests on and the saved progress.
 using System;
 using System.IO;
 using UnityEngine;

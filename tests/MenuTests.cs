@@ -1,4 +1,4 @@
-// The menu jobs: start, menu extras, sound options, credits, choosing a mode and the level map, with their rules.
+// The menu: start, menu extras, sound options, credits, choosing a mode and the level map, with their rules.
 using System;
 using System.Globalization;
 using System.IO;
@@ -25,7 +25,7 @@ public class MenuTests
         Play.Click("Canvas/choose_game_mode/btn_start");
     }
 
-    // Job 1: the loading screen with music, then the menu in English when the system language has no file.
+    // The loading screen with music, then the menu in English when the system language has no file.
     [Fact]
     public void Start()
     {
@@ -52,7 +52,7 @@ public class MenuTests
         }
     }
 
-    // Job 2: Escape opens the quit prompt and saves, cancel and exit; the web page and rate buttons open their addresses.
+    // Escape opens the quit prompt and saves, cancel and exit; the web page and rate buttons open their addresses.
     [Fact]
     public void MenuExtras()
     {
@@ -69,7 +69,7 @@ public class MenuTests
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // Job 3: sliders set the volumes in the menu and the game, both at zero mutes, the sound button toggles mute; the volumes are kept across starts.
+    // Sliders set the volumes in the menu and the game, both at zero mutes, the sound button toggles mute; the volumes are kept across starts.
     [Fact]
     public void SoundOptions()
     {
@@ -115,7 +115,7 @@ public class MenuTests
         Assert.Equal(0.6f, Play.Find("Canvas/startOptions/start/soundsSlider").GetComponent<Slider>().value, 3);
     }
 
-    // Job 4: credits open, scroll up by themselves, close, and open again from the top.
+    // Credits open, scroll up by themselves, close, and open again from the top.
     [Fact]
     public void Credits()
     {
@@ -131,7 +131,7 @@ public class MenuTests
         Assert.True(content.localPosition.y < top + 20);
     }
 
-    // Job 5: normal opens the map, the shop goes there and back, challenge loads the game with a random difficulty, continue offers normal and plays the saved level by its rules.
+    // Normal opens the map, the shop goes there and back, challenge loads the game with a random difficulty, continue offers normal and plays the saved level by its rules.
     [Fact]
     public void ChooseAMode()
     {
@@ -174,7 +174,7 @@ public class MenuTests
         Assert.Equal(5, GameData.Instance.cupAmount);
     }
 
-    // Job 6: the map shows locks and stars, centres on the last level played; a pick moves the pointer and opens the popup; close, then play.
+    // The map shows locks and stars, centres on the last level played; a pick moves the pointer and opens the popup; close, then play.
     [Fact]
     public void LevelMap()
     {

@@ -51,7 +51,7 @@ public class RoundTests
         Play.Click("Canvas/Game/challengeWindow/infoWindow/btn_start");
     }
 
-    // Job 7: a wrong cup shows where the item was, counts nothing and the next mix starts.
+    // A wrong cup shows where the item was, counts nothing and the next mix starts.
     [Fact]
     public void ANormalRound()
     {
@@ -62,7 +62,7 @@ public class RoundTests
         Assert.Equal("Round 2/10", Play.Text("Canvas/Game/topLeft/rounds"));
     }
 
-    // Rule of job 7: with three cups the same pair is not swapped a fourth time running.
+    // With three cups the same pair is not swapped a fourth time running.
     [Fact]
     public void ThreeCupsDoNotSwapTheSamePairFourTimesRunning()
     {
@@ -88,7 +88,7 @@ public class RoundTests
         }, 400);
     }
 
-    // Job 8: an anteater level deals two items and a fake one in another cup; finding both counts once.
+    // An anteater level deals two items and a fake one in another cup; finding both counts once.
     [Fact]
     public void HarderLevels()
     {
@@ -103,7 +103,7 @@ public class RoundTests
         Assert.Equal(1, Data.successfulSamples);
     }
 
-    // Rules of job 8: the fake item's cup and the same item cup tapped twice are wrong.
+    // With two items and a fake one, the fake item's cup and the same item cup tapped twice are wrong.
     [Fact]
     public void FakeItemAndSameCupTwiceCountAsWrong()
     {
@@ -116,7 +116,7 @@ public class RoundTests
         TapExpectingWrong(Data.cupsWithItem[0]);
     }
 
-    // Job 9: stars and gold by successes, never lower, gold only above the best; unlock, save, repeat, next, shop.
+    // Stars and gold by successes, never lower, gold only above the best; unlock, save, repeat, next, shop.
     [Fact]
     public void TheRoundsWindow()
     {
@@ -147,7 +147,7 @@ public class RoundTests
         Play.Until(() => EngineHost.ActiveScene == "shop", 10);
     }
 
-    // Rule of jobs 7 and 9: time running out shows the items, then the window with no stars; home opens the map.
+    // Time running out shows the items, then the window with no stars; home opens the map.
     [Fact]
     public void ARoundLostByTime()
     {
@@ -165,7 +165,7 @@ public class RoundTests
         Play.Until(() => EngineHost.ActiveScene == "mainMenu" && Play.Active("Canvas/levelMap/scroll"), 10);
     }
 
-    // Job 10: the prompt, then the challenge; completing it gives 3 stars and opens the next stage.
+    // The prompt, then the challenge; completing it gives 3 stars and opens the next stage.
     [Fact]
     public void AChallengeLevelAtAStagesEnd()
     {
@@ -182,7 +182,7 @@ public class RoundTests
         Assert.Equal(DifficultyLevel.capybara, Data.difficultyLevel);
     }
 
-    // Job 18: after the last level's challenge, next shows the completion window with the gold; home goes to the menu.
+    // After the last level's challenge, next shows the completion window with the gold; home goes to the menu.
     [Fact]
     public void GameCompleted()
     {

@@ -1,4 +1,4 @@
-// The shop (job 17): browsing, buying, setting items in the game, boosts, gold, and where back leads.
+// The shop: browsing, buying, setting items in the game, boosts, gold, and where back leads.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,7 +16,7 @@ public class ShopTests
         Assert.Equal("shop", EngineHost.ActiveScene);
     }
 
-    // Job 17: every category browses, buys and sets; boosts add charges; back to the menu; the set items show in play.
+    // Every category browses, buys and sets; boosts add charges; back to the menu; the set items show in play.
     [Fact]
     public void Shop()
     {

@@ -1,4 +1,4 @@
-// Jobs 19, 22, 23, 24: progress across starts, tap masks, sounds and the internet check.
+// The system: progress across starts, tap masks, sounds and the internet check.
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -13,7 +13,7 @@ using Xunit;
 
 public class SystemTests
 {
-    // Job 19: a round's result and gold added in the shop survive quitting and starting again on the same data.
+    // A round's result and gold added in the shop survive quitting and starting again on the same data.
     [Fact]
     public void ProgressIsSavedAndLoadedAcrossStarts()
     {
@@ -50,7 +50,7 @@ public class SystemTests
         Assert.Equal(1, GameData.Instance.gameLaunchCounter);
     }
 
-    // Job 22: the web page's collider mask, the cup's collider filter, and ButtonMask on simple and sliced images.
+    // The web page's collider mask, the cup's collider filter, and ButtonMask on simple and sliced images.
     [Fact]
     public void TapMasks()
     {
@@ -77,7 +77,7 @@ public class SystemTests
         Play.Until(() => EngineHost.ActiveScene == "mainMenu", 10);
     }
 
-    // Job 23: button clicks play on pooled sources; the game's pause holds the sounds and resuming plays them on.
+    // Button clicks play on pooled sources; the game's pause holds the sounds and resuming plays them on.
     [Fact]
     public void Sounds()
     {
@@ -132,7 +132,7 @@ public class SystemTests
         return result;
     }
 
-    // Job 24: a page answered through the proxy counts as online; a proxy nobody listens on as offline.
+    // A page answered through the proxy counts as online; a proxy nobody listens on as offline.
     [Fact]
     public void InternetCheck()
     {
