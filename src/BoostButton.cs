@@ -103,8 +103,8 @@ IEventSystemHandler, IPointerDownHandler, IPointerUpHandler
 
     public void HideBoostDescription()
     {
-        // Both show and hide call PauseGame, so it presumably toggles the pause state; the two
-        // calls must stay paired.
+        // PauseGame toggles the pause state, so show and hide both call it; the two calls must
+        // stay paired.
         Functions.PauseGame();
         game.PauseSounds(false);
         boosterDescription.SetActive(false);
